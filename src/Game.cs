@@ -137,7 +137,7 @@ public class Game : MScene
 				
 			} else {
 				finish.GetComponentInChildren<MFinish> ().label.color=new Color(1,0,0);
-				
+				finish.GetComponentInChildren<MFinish> ().showStars (stars,complete);
 			}
 			if(complete)
 			{
