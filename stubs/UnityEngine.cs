@@ -157,8 +157,6 @@ namespace UnityEngine
 		public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D> ();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem> ();
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T> ();
-		public Component GetComponent (Type type) => gameObject.GetComponent (type);
-		public T GetComponentInChildren<T> () where T : Component => gameObject.GetComponentInChildren<T> ();
 	}
 
 	public class Behaviour : Component
@@ -362,7 +360,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 800, height = 480;
+		public static int width = 800;
 	}
 
 	public static class Debug
