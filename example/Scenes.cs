@@ -47,8 +47,9 @@ public static class Scenes
 			string text = o.GetComponent<tk2dTextMesh> ()?.text ?? o.GetComponent<MLabel> ()?.text;
 			if (text != null)
 				shown += " | " + o.name + ": " + text;
-			if (o.GetComponent<MSlider> () != null)
-				shown += " | " + o.name + ": " + o.GetComponent<MSlider> ().value;
+			var slider = o.GetComponent<MSlider> ();
+			if (slider != null)
+				shown += " | " + o.name + ": " + slider.value;
 		}
 		return shown;
 	}
