@@ -142,8 +142,8 @@ public class Game : MScene
 			if(complete)
 			{
 				MApplication.instance.profile.setStars(MApplication.instance.currentLevel,stars);
-				// Finishing a level unlocks the one after the current level.
-				MApplication.instance.profile.levels=MApplication.instance.currentLevel+1;
+				// Finishing a level unlocks the one after it; levels already unlocked stay so.
+				MApplication.instance.profile.levels=Mathf.Max(MApplication.instance.profile.levels,MApplication.instance.currentLevel+1);
 			}
 		}
 	}

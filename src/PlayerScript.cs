@@ -159,7 +159,7 @@ public class PlayerScript : MonoBehaviour {
 		Vector3 pos = createBulletPos.transform.position;
 		pos.z = -1;
 		
-		GameObject obj = Instantiate(avtomatBullet,pos,new Quaternion(0,0,0,0)) as GameObject ;
+		GameObject obj = Instantiate(avtomatBullet,pos,Quaternion.identity) as GameObject ;
 		obj.name = Random.Range(0,1111000).ToString();
 		
 		obj.GetComponent<MSprite>().rotation = GetComponent<MSprite>().rotation;

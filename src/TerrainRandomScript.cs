@@ -69,14 +69,14 @@ public class TerrainRandomScript : MonoBehaviour {
 				pos = pointsLocal[nextNum];
 				Vector3 posObj3 = new Vector3(pos.x+transform.position.x,pos.y+transform.position.y + 5,-1);
 
-				GameObject enemyObj = Instantiate(enemy,posObj3,new Quaternion(0,0,0,0)) as GameObject;
+				GameObject enemyObj = Instantiate(enemy,posObj3,Quaternion.identity) as GameObject;
 				
 				
 				nextNum = Random.Range(i,i+1);
 				pos = pointsLocal[nextNum];
 				Vector3 posObj4 = new Vector3(pos.x+transform.position.x,pos.y+transform.position.y + 5,-1);
 
-				GameObject bonusObj = Instantiate(bonus,posObj4,new Quaternion(0,0,0,0)) as GameObject;
+				GameObject bonusObj = Instantiate(bonus,posObj4,Quaternion.identity) as GameObject;
 				
 			}
 		}

@@ -285,6 +285,7 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public float x, y, z, w;
+		public static Quaternion identity => new Quaternion (0, 0, 0, 1);
 
 		public Quaternion (float x, float y, float z, float w)
 		{
@@ -325,6 +326,7 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public static float Abs (float f) => Math.Abs (f);
+		public static int Max (int a, int b) => Math.Max (a, b);
 		public static float Cos (float f) => (float)Math.Cos (f);
 		public static float Sin (float f) => (float)Math.Sin (f);
 	}

@@ -66,6 +66,15 @@ public class GameTests
 		Assert.Equal (0, Time.timeScale);
 	}
 
+	[Fact]
+	public void Win_OnAnEarlierLevelKeepsLaterLevelsUnlocked ()
+	{
+		Play.Start ();
+		MApplication.instance.profile.levels = 4;
+		Play.Game.Complete (true, 0);
+		Assert.Equal (4, MApplication.instance.profile.levels);
+	}
+
 	[Theory]
 	[InlineData (84, 3)]
 	[InlineData (86, 2)]
