@@ -30,7 +30,6 @@ public class MyTerrainScript : MonoBehaviour {
 
 
 		
-		Vector2[] pointsLocal = GetComponent<EdgeCollider2D>().points;
 
 		collider2D.enabled = true;
 

@@ -39,7 +39,6 @@ public class TerrainRandomScript : MonoBehaviour {
 
 
 		Vector3 preTerrainPos = GameObject.Find("startTerrain").transform.position;
-		TerrainEditor2D preTerrainScript = GameObject.Find("startTerrain").GetComponent<TerrainEditor2D>();
 		gameObject.transform.position	= new Vector3(10, -25, preTerrainPos.z);
 		// Spacing shrinks with level: level 2 gives one spawn every 37 collider points. It must
 		// stay above zero for the modulo below.
@@ -67,16 +66,16 @@ public class TerrainRandomScript : MonoBehaviour {
 				// i.
 				nextNum = Random.Range(i,i+1);
 				pos = pointsLocal[nextNum];
-				Vector3 posObj3 = new Vector3(pos.x+transform.position.x,pos.y+transform.position.y + 5,-1);
+				Vector3 enemyPos = new Vector3(pos.x+transform.position.x,pos.y+transform.position.y + 5,-1);
 
-				GameObject enemyObj = Instantiate(enemy,posObj3,Quaternion.identity) as GameObject;
+				Instantiate(enemy,enemyPos,Quaternion.identity);
 				
 				
 				nextNum = Random.Range(i,i+1);
 				pos = pointsLocal[nextNum];
-				Vector3 posObj4 = new Vector3(pos.x+transform.position.x,pos.y+transform.position.y + 5,-1);
+				Vector3 bonusPos = new Vector3(pos.x+transform.position.x,pos.y+transform.position.y + 5,-1);
 
-				GameObject bonusObj = Instantiate(bonus,posObj4,Quaternion.identity) as GameObject;
+				Instantiate(bonus,bonusPos,Quaternion.identity);
 				
 			}
 		}
