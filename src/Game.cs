@@ -18,7 +18,7 @@ public class Game : MScene
 	private int fireFingerId;
 	public GameObject [] cars;
 	float lastTime;
-	private Vector3 vec3;
+	private Vector3 cameraVelocity;
 	private bool flagComplete;
 	private int maxAlien;
 	public float timeToFinish = 40;
@@ -170,7 +170,7 @@ public class Game : MScene
 			vec.x=cars [0].transform.position.x + 1;
 		}
 		vec.y=cars [0].transform.position.y;
-		transform.position=Vector3.SmoothDamp (transform.position, vec,  ref vec3, 0);
+		transform.position=Vector3.SmoothDamp (transform.position, vec,  ref cameraVelocity, 0);
 
 		if (!flagComplete) {
 			lastTime=timeToFinish-(Time.time-startTime);
